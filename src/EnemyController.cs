@@ -144,6 +144,8 @@ public class EnemyController : MonoBehaviour {
 					}
 					else {
 						walkingFinished = true;
+						// Stops at the last node instead of sliding on with the last segment's velocity.
+						rigidbody.velocity = new Vector3 (0, 0, 0);
 					}
 				}
 				if (!walkingFinished){

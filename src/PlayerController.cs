@@ -7,6 +7,8 @@ public class PlayerController : MonoBehaviour {
 	/// </summary>
 	private int itemType;
 	private bool attacking;
+	// A shift press with the sword, kept until the next physics step takes it.
+	private bool attackPressed;
 	public int currentRoom;
 	public int health;
 	/// <summary>
@@ -30,10 +32,10 @@ public class PlayerController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// GetKeyDown is true for a single frame, so attacking lasts one frame per press.
+		// GetKeyDown is true for a single frame, which may pass before any physics step runs.
 		if (Input.GetKeyDown("left shift") || Input.GetKeyDown ("right shift")) {
 			if (itemType == 1) {
-				attacking = true;
+				attackPressed = true;
 			}
 			else {
 				attacking = false;
@@ -54,6 +56,9 @@ public class PlayerController : MonoBehaviour {
 	// PlayerController drags the player in either vertical or horizontal directions depending on the
 	// button or key input.
 	void FixedUpdate () {
+		// Attacking lasts one physics step per press, so the trigger check of that step sees it.
+		attacking = attackPressed;
+		attackPressed = false;
 		// Camera axes flattened onto the ground plane; not normalized, so looking up or down slows
 		// movement.
 		Vector3 cameraProjection = (new Vector3 (Camera.main.transform.forward.x,

@@ -129,13 +129,18 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void PatrolLoopsBackToTheFirstNode () {
+	public void PatrolLoopsBackToTheFirstNodeOrStopsAtTheLast () {
 		EnemyController guard = Find ("Guard").GetComponent<EnemyController> ();
 		Do ("click Cloak", "touch Player Room2", "wait 404");
 		At ("Guard", -3, 0, 25);
 		Assert.Equal (1, guard.nodeIndex);
 		Do ("wait 101");
 		At ("Guard", 3, 0, 25);
+		Game.Register ();
+		Find ("Guard").GetComponent<EnemyController> ().nodeLoop = false;
+		Do ("click Cloak", "touch Player Room2", "wait 500");
+		// Stopped at the last node, short by the one step that each earlier segment ends late.
+		At ("Guard", -3, 0, 24.9f);
 	}
 
 	[Fact]
