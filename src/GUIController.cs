@@ -63,17 +63,13 @@ public class GUIController : MonoBehaviour {
 		if (player.GetCurrentRoom() == 1) {
 			EnterFirstRoom();
 		}
-		// Names are mismatched: "Width" holds a height and "Y" holds an x position; the rects
-		// below use them in that sense.
-		int textBarWidth = Mathf.CeilToInt(Screen.height * 0.1f);
-		int textBarHeight = Mathf.CeilToInt(Screen.height * 0.9f);
-		int textBarX = Mathf.CeilToInt(Screen.width * 0.2f);
-		int textBarY = Mathf.CeilToInt(Screen.width * 0.7f);
-		textBarX = Mathf.CeilToInt(Screen.width * 0.1f);
+		int textBarHeight = Mathf.CeilToInt(Screen.height * 0.1f);
+		int textBarX = Mathf.CeilToInt(Screen.width * 0.7f);
+		int textBarWidth = Mathf.CeilToInt(Screen.width * 0.1f);
 		// Inventory label at 70% of screen width, value label beside it at 80%.
-		GUI.TextArea (new Rect (textBarY, 0, textBarX, textBarWidth), "Inventory");
-		textBarY = Mathf.CeilToInt (Screen.width * 0.8f);
-		GUI.TextArea (new Rect (textBarY, 0, textBarX, textBarWidth), itemNames [player.GetItemType()]);
+		GUI.TextArea (new Rect (textBarX, 0, textBarWidth, textBarHeight), "Inventory");
+		textBarX = Mathf.CeilToInt (Screen.width * 0.8f);
+		GUI.TextArea (new Rect (textBarX, 0, textBarWidth, textBarHeight), itemNames [player.GetItemType()]);
 
 		Rect textBox = new Rect (Screen.width * 0.35f, Screen.height * 0.35f, Screen.width * 0.3f, Screen.height * 0.3f);
 		if (isCaught) {
@@ -91,9 +87,9 @@ public class GUIController : MonoBehaviour {
 
 	// Shows a textbox on screen telling player they can only take 1 item.
 	private void EnterFirstRoom(){
-		int textBarWidth = Mathf.CeilToInt(Screen.height * 0.1f);
-		int textBarHeight = Mathf.CeilToInt(Screen.height * 0.9f);
-		GUI.TextArea (new Rect (0, textBarHeight, Screen.width, textBarWidth), "You can take only one item.");
+		int textBarHeight = Mathf.CeilToInt(Screen.height * 0.1f);
+		int textBarY = Mathf.CeilToInt(Screen.height * 0.9f);
+		GUI.TextArea (new Rect (0, textBarY, Screen.width, textBarHeight), "You can take only one item.");
 	}
 
 	// First Dialog instance. Handles text and what iteams are given to player depending on the dialog.
