@@ -114,7 +114,7 @@ public class GameTests {
 		Assert.True (Drew ("You Win!!!\nWhat did you expect, A boss fight?"));
 	}
 
-	// The rules that the jobs rest on.
+	// The rules that the tests above rest on.
 
 	[Fact]
 	public void OnlyAChangeOfItemFlagsTheMusic () {
